@@ -41,7 +41,7 @@ public class SC_FPSController : MonoBehaviour
         Cursor.visible = false;
 
         //Parece que este codigo hace que nosostros parezcamos nuestra pistola
-        bulletOBJ.transform.SetParent(playerOBJ, false);
+        spawnPoint.SetParent(playerOBJ, false);
     }
 
     public AudioSource sfx;

@@ -41,9 +41,11 @@ public class rootspawn : MonoBehaviour
     IEnumerator rootTimer() {
 
         yield return new WaitForSeconds(.1f);
+        if(managerRootCounter.rootLimit > 0) {
             sfx.Play();
             Instantiate(OBJprefab, point.transform.position, point.transform.rotation * Quaternion.Euler(new Vector3(Random.Range(-75,75),Random.Range(-30,30),Random.Range(-75,75))));
             managerRootCounter.rootLimit -= 1;
+        }
     }
 
     void OnCollisionEnter(Collision col) {

@@ -76,6 +76,7 @@ public class GameTests
         Assert.Equal(1.6f, shot.y, 3);
         Run("wait 1.1");
         Assert.Empty(All("bullet"));
+        Assert.Null(Bullet.transform.parent);
         Run("fire", "hit crown");
         Assert.Single(All("bullet"));
         Run("hit evilroot");
