@@ -27,13 +27,13 @@ public class landSpawn : MonoBehaviour
     IEnumerator landLoop() {
 
         if(landCounter <= maxLand) {
-            int objectcounter = Random.Range(0,myObjects.Length);
+            int objectIndex = Random.Range(0,myObjects.Length);
 
             // Pieces sit at height -16, x from -16 to 15, z from -64 to 63.
             Vector3 spawnPos = new Vector3(Random.Range(-16, 16), -16, Random.Range(-64,64));
 
 
-            Instantiate(myObjects[objectcounter], spawnPos, Quaternion.identity);
+            Instantiate(myObjects[objectIndex], spawnPos, Quaternion.identity);
             landCounter++;
         }
 
