@@ -16,10 +16,9 @@ public class bullet : MonoBehaviour
     {
 
         rb = GetComponent<Rigidbody>();
-        Camera cam = Camera.main;
         // The bullet gets one 20-unit impulse along the main camera's facing, not its own
         // rotation.
-        rb.AddForce(cam.transform.forward * 20, ForceMode.Impulse);
+        rb.AddForce(Camera.main.transform.forward * 20, ForceMode.Impulse);
         // It removes itself after DestroyTime seconds even if it hits nothing.
         Destroy(this.gameObject, DestroyTime);
     }
